@@ -6,7 +6,7 @@ using System.Threading;
 using Xunit;
 
 namespace SolteNia {
-    public class ProgramTests {
+    public class Tests {
         static readonly string Dir = Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SolteNia");
 
@@ -26,6 +26,29 @@ namespace SolteNia {
             ErrorLog.Write(new InvalidOperationException("boom"), "Test");
             Assert.Contains("[Test] System.InvalidOperationException: boom",
                 File.ReadAllText(Path.Combine(Dir, "error.log")));
+        }
+
+        [Fact]
+        public void DecodeReadsLevelAndConnectionFlag() {
+            int level;
+            Assert.Equal(BatteryState.Battery, BatteryReader.Decode(new byte[] { 8, 4, 1, 85 }, out level));
+            Assert.Equal(85, level);
+            Assert.Equal(BatteryState.Disconnected, BatteryReader.Decode(new byte[] { 8, 4, 0, 0 }, out level));
+        }
+
+        [Fact]
+        public void ReadWithNoReceiverIsUnavailable() {
+            int level;
+            Assert.Equal(BatteryState.Unavailable, BatteryReader.Read(out level));
+        }
+
+        [Theory]
+        [InlineData(BatteryState.Battery, "电量 85%")]
+        [InlineData(BatteryState.Disconnected, "鼠标未连接")]
+        [InlineData(BatteryState.Unavailable, "未找到接收器")]
+        [InlineData(BatteryState.Error, "电量读取失败")]
+        public void TooltipNamesEachState(BatteryState state, string text) {
+            Assert.Equal(text, TrayApp.Describe(state, 85));
         }
     }
 }
