@@ -5,7 +5,7 @@ using HidSharp;
 namespace SolteNia {
     static class BatteryReader {
         const int VendorId = 0x3554;
-        /// Feature report, both ways: [0] report id, [1] command; the answer: [2] connected flag (0: no mouse), [3] level in percent.
+        // Feature report, both ways: [0] report id, [1] command; the answer: [2] connected flag (0: no mouse), [3] level in percent.
         const byte ReportId = 0x08;
         const byte BatteryCommand = 0x04;
         const int ConnectedIndex = 2;
@@ -38,7 +38,7 @@ namespace SolteNia {
         /// </summary>
         internal static BatteryState Decode(byte[] answer, out int level) {
             level = answer[LevelIndex];
-            return answer[ConnectedIndex] == 0 ? BatteryState.Disconnected : default(BatteryState);
+            return answer[ConnectedIndex] == 0 ? BatteryState.Disconnected : BatteryState.Battery;
         }
     }
 }
